@@ -1,0 +1,54 @@
+using UnityEngine;
+using Xunit;
+
+// The stand-in holds one scene at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class CrashTests
+{
+	[Fact]
+	public void GroundHitCrashesAndLaunchesRagdollInRidersPose()
+	{
+		Scene scene = new Scene();
+		scene.rider.transform.position = new Vector3(1f, 2f, 3f);
+		Quaternion pose = Quaternion.Euler(30f, 0f, 0f);
+		scene.rider.transform.Find("ROOT/Hips/Spine/Spine1/Neck/Head").localRotation = pose;
+
+		scene.Touch("hit", "Ground");
+		Assert.True(scene.bc.crashed);
+		Assert.True(scene.hub.crashed);
+
+		scene.Frame();
+		Assert.True(scene.blm.ragDoll.activeSelf);
+		Assert.False(scene.rider.activeSelf);
+		Assert.Equal(new Vector3(1f, 2f, 3f), scene.blm.ragDoll.transform.position);
+		Assert.Equal(pose, scene.blm.ragDoll.transform.Find("ROOT/Hips/Spine/Spine1/Neck/Head").localRotation);
+	}
+
+	[Theory]
+	[InlineData("hit", "Obstacle", true)]
+	[InlineData("bump", "Ground", true)]
+	[InlineData("bump", "Obstacle", false)]
+	[InlineData("hit", "Player", false)]
+	[InlineData("front", "Obstacle", true)]
+	[InlineData("front", "Ground", false)]
+	public void SensorsCrashOnlyOnTheirTags(string how, string tag, bool crashes)
+	{
+		Scene scene = new Scene();
+		scene.Touch(how, tag);
+		Assert.Equal(crashes, scene.bc.crashed);
+		Assert.Equal(crashes, scene.hub.crashed);
+	}
+
+	[Theory]
+	[InlineData("rigid_bike", true)]
+	[InlineData("bmx", false)]
+	public void RagdollMarksOnlyRigidBikeCrashedAndLowersItsCentreOfMass(string bikeName, bool marked)
+	{
+		Scene scene = new Scene();
+		scene.bike.name = bikeName;
+		scene.blm.createRagDoll();
+		Assert.Equal(marked, scene.bc.crashed);
+		Assert.Equal(marked ? new Vector3(0f, -0.2f, 0f) : Vector3.zero, scene.bike.GetComponent<Rigidbody>().centerOfMass);
+	}
+}
