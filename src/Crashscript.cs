@@ -35,6 +35,8 @@ public class Crashscript : MonoBehaviour
 			_bc.Restart();
 			blm.ragdollLaunched = false;
 			blm.ragDoll.SetActive(false);
+			blm.gameObject.SetActive(value: true);
+			blm.transform.Find("ROOT/Hips").gameObject.SetActive(value: true);
 		}
 	}
 

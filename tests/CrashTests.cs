@@ -40,6 +40,36 @@ public class CrashTests
 		Assert.Equal(crashes, scene.hub.crashed);
 	}
 
+	[Fact]
+	public void RestartBringsTheRiderBackAndTheBikeCrashesAgain()
+	{
+		Scene scene = new Scene();
+		scene.hub.Horizontal = 1f;
+		scene.bike.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 5f);
+		scene.bike.transform.localEulerAngles = new Vector3(0f, 0f, 40f);
+		scene.Frame();
+		scene.Touch("hit", "Ground");
+		scene.Touch("front", "Obstacle");
+		scene.Frame();
+
+		scene.Restart();
+		Assert.False(scene.bc.crashed || scene.hub.crashed || scene.hub.restartBike);
+		Assert.False(scene.blm.ragDoll.activeSelf);
+		Assert.True(scene.rider.activeSelf);
+		Assert.True(scene.rider.transform.Find("ROOT/Hips").gameObject.activeSelf);
+		Assert.Equal(Vector3.zero, scene.bike.GetComponent<Rigidbody>().velocity);
+		Assert.Equal(0f, scene.bike.transform.localEulerAngles.z, 3);
+		scene.hub.Horizontal = -1f;
+		scene.Frame();
+		Assert.True(scene.animator.GetFloat("lean") < 1f);
+
+		scene.Touch("front", "Obstacle");
+		Assert.True(scene.bc.crashed && scene.hub.crashed);
+		scene.Frame();
+		Assert.True(scene.blm.ragDoll.activeSelf);
+		Assert.False(scene.rider.activeSelf);
+	}
+
 	[Theory]
 	[InlineData("rigid_bike", true)]
 	[InlineData("bmx", false)]
