@@ -10,9 +10,13 @@ public class CrashTests
 	public void GroundHitCrashesAndLaunchesRagdollInRidersPose()
 	{
 		Scene scene = new Scene();
+		string[] bones = { "ROOT/Hips", "ROOT/Hips/Spine/Spine1", "ROOT/Hips/Spine/Spine1/Neck/Head" };
+		for (int i = 0; i < bones.Length; i++)
+		{
+			scene.rider.transform.Find(bones[i]).localRotation = Quaternion.Euler(10f * (i + 1), 0f, 0f);
+		}
 		scene.rider.transform.position = new Vector3(1f, 2f, 3f);
-		Quaternion pose = Quaternion.Euler(30f, 0f, 0f);
-		scene.rider.transform.Find("ROOT/Hips/Spine/Spine1/Neck/Head").localRotation = pose;
+		scene.rider.transform.localEulerAngles = new Vector3(0f, 0f, 15f);
 
 		scene.Touch("hit", "Ground");
 		Assert.True(scene.bc.crashed);
@@ -22,7 +26,11 @@ public class CrashTests
 		Assert.True(scene.blm.ragDoll.activeSelf);
 		Assert.False(scene.rider.activeSelf);
 		Assert.Equal(new Vector3(1f, 2f, 3f), scene.blm.ragDoll.transform.position);
-		Assert.Equal(pose, scene.blm.ragDoll.transform.Find("ROOT/Hips/Spine/Spine1/Neck/Head").localRotation);
+		Assert.Equal(scene.rider.transform.rotation, scene.blm.ragDoll.transform.rotation);
+		for (int i = 0; i < bones.Length; i++)
+		{
+			Assert.Equal(Quaternion.Euler(10f * (i + 1), 0f, 0f), scene.blm.ragDoll.transform.Find(bones[i]).localRotation);
+		}
 	}
 
 	[Theory]
