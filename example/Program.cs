@@ -29,16 +29,13 @@ while ((line = Console.ReadLine()) != null)
 				scene.hub.VerticalMassShift = Number(2);
 				break;
 			case "speed":
-				scene.bike.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, Number(1) / 3.6f);
+				scene.SetSpeed(Number(1));
 				break;
 			case "tilt":
 				scene.bike.transform.localEulerAngles = new Vector3(Number(1), 0f, Number(2));
 				break;
 			case "run":
-				for (int frames = (int)Number(1); frames > 0; frames--)
-				{
-					scene.Frame();
-				}
+				scene.Run((int)Number(1));
 				break;
 			case "hit":
 			case "bump":

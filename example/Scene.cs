@@ -65,10 +65,25 @@ public class Scene
 		{
 			blm.Update();
 		}
+		// Asked again: a crash in Update hides the rider, and then no IK pass runs.
 		if (rider.activeInHierarchy)
 		{
 			blm.OnAnimatorIK(0);
 		}
+	}
+
+	public void Run(int frames)
+	{
+		for (; frames > 0; frames--)
+		{
+			Frame();
+		}
+	}
+
+	// The physics engine's part: the bike's velocity, from km/h.
+	public void SetSpeed(float kmh)
+	{
+		bike.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, kmh / 3.6f);
 	}
 
 	// The restart control, held for one frame.

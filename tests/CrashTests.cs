@@ -53,7 +53,7 @@ public class CrashTests
 	{
 		Scene scene = new Scene();
 		scene.hub.Horizontal = 1f;
-		scene.bike.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 5f);
+		scene.SetSpeed(18f);
 		scene.bike.transform.localEulerAngles = new Vector3(0f, 0f, 40f);
 		scene.Frame();
 		scene.Touch("hit", "Ground");

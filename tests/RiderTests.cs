@@ -12,7 +12,7 @@ public class RiderTests
 		scene.hub.Horizontal = -0.5f;
 		scene.Frame();
 		Assert.Equal(-8f * Frame, scene.animator.GetFloat("lean"), 4);
-		Run(scene, 10);
+		scene.Run(10);
 		Assert.Equal(-0.5f, scene.animator.GetFloat("lean"), 4);
 
 		scene.hub.Horizontal = 0f;
@@ -31,7 +31,7 @@ public class RiderTests
 		scene.hub.Vertical = 0.5f;
 		scene.Frame();
 		Assert.Equal(3f * Frame, scene.animator.GetFloat("moveAlong"), 4);
-		Run(scene, 20);
+		scene.Run(20);
 		Assert.Equal(0.5f, scene.animator.GetFloat("moveAlong"), 4);
 
 		scene.hub.Vertical = 0f;
@@ -53,7 +53,7 @@ public class RiderTests
 		Assert.Equal(1f, scene.animator.GetIKPositionWeight(AvatarIKGoal.RightFoot));
 
 		scene.bike.transform.localEulerAngles = new Vector3(0f, 0f, 350f);
-		SetSpeed(scene, 2.5f);
+		scene.SetSpeed(2.5f);
 		scene.Frame();
 		Assert.Equal(0.5f, scene.animator.GetLayerWeight(3), 4);
 		Assert.Equal(0f, scene.animator.GetIKPositionWeight(AvatarIKGoal.RightFoot));
@@ -61,7 +61,7 @@ public class RiderTests
 		scene.hub.Vertical = -1f;
 		scene.Frame();
 		scene.hub.Vertical = 0f;
-		SetSpeed(scene, 10f);
+		scene.SetSpeed(10f);
 		scene.Frame();
 		Assert.Equal(0f, scene.animator.GetLayerWeight(3));
 		Assert.Equal(0f, scene.animator.GetLayerWeight(2));
@@ -75,7 +75,7 @@ public class RiderTests
 	{
 		Scene scene = new Scene();
 		scene.hub.Vertical = -1f;
-		SetSpeed(scene, 4.5f);
+		scene.SetSpeed(4.5f);
 		scene.Frame();
 		Assert.Equal(1f, scene.animator.GetLayerWeight(2));
 		Assert.Equal(0f, scene.animator.GetLayerWeight(3));
@@ -91,7 +91,7 @@ public class RiderTests
 		scene.blm.IK_leftHandTarget = null;
 		scene.blm.IK_rightHandTarget.position = new Vector3(0.3f, 1f, 0.5f);
 		scene.blm.IK_leftLegTarget.position = new Vector3(-0.2f, 0.3f, 0f);
-		SetSpeed(scene, 10f);
+		scene.SetSpeed(10f);
 		scene.Frame();
 		Assert.Equal(new Vector3(0.3f, 1f, 0.5f), scene.animator.GetIKPosition(AvatarIKGoal.RightHand));
 		Assert.Equal(1f, scene.animator.GetIKPositionWeight(AvatarIKGoal.RightHand));
@@ -114,18 +114,5 @@ public class RiderTests
 		{
 			Assert.Equal(name == trigger, scene.animator.GetBool(name));
 		}
-	}
-
-	private static void Run(Scene scene, int frames)
-	{
-		for (; frames > 0; frames--)
-		{
-			scene.Frame();
-		}
-	}
-
-	private static void SetSpeed(Scene scene, float kmh)
-	{
-		scene.bike.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, kmh / 3.6f);
 	}
 }
