@@ -86,12 +86,11 @@ public class Scene
 		bike.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, kmh / 3.6f);
 	}
 
-	// The restart control, held for one frame.
+	// The restart control, pressed; Crashscript releases it in the next frame.
 	public void Restart()
 	{
 		hub.restartBike = true;
 		Frame();
-		hub.restartBike = false;
 	}
 
 	// A collider tagged tag meets a sensor: "hit" enters the crash sensor's trigger, "bump" touches

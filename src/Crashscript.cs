@@ -28,7 +28,7 @@ public class Crashscript : MonoBehaviour
 			isdead = false;
 			GetComponentInParent<bicycle_code>().crashed = false;
 			((controlHub)ctrlHub.GetComponent(typeof(controlHub))).crashed = false;
-			((controlHub)ctrlHub.GetComponent(typeof(controlHub))).restartBike = true;
+			((controlHub)ctrlHub.GetComponent(typeof(controlHub))).restartBike = false;
 			// This component keeps its own guard, so it is cleared here too, or obstacle hits
 			// after a restart would go unreported.
 			OCC.isdead = false;
