@@ -86,7 +86,7 @@ public class Scene
 		bike.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, kmh / 3.6f);
 	}
 
-	// The restart control, pressed; Crashscript releases it in the next frame.
+	// The restart control, pressed for the frame run here; Crashscript releases it.
 	public void Restart()
 	{
 		hub.restartBike = true;
