@@ -108,7 +108,7 @@ public class biker_logic_mecanim : MonoBehaviour
 		{
 			// Lean moves toward the steering input at 8 units/s and is clamped so it never passes
 			// the input. At 60 fps, going from 0 to -1 takes about 8 frames.
-			bikerLeanAngle = bikerLeanAngle -= 8f * Time.deltaTime;
+			bikerLeanAngle -= 8f * Time.deltaTime;
 			if (!(bikerLeanAngle >= outsideControls.Horizontal))
 			{
 				bikerLeanAngle = outsideControls.Horizontal;
@@ -117,7 +117,7 @@ public class biker_logic_mecanim : MonoBehaviour
 		}
 		if (!(outsideControls.Horizontal <= 0) && !(bikerLeanAngle >= 1f))
 		{
-			bikerLeanAngle = bikerLeanAngle += 8f * Time.deltaTime;
+			bikerLeanAngle += 8f * Time.deltaTime;
 			if (!(bikerLeanAngle <= outsideControls.Horizontal))
 			{
 				bikerLeanAngle = outsideControls.Horizontal;
@@ -126,7 +126,7 @@ public class biker_logic_mecanim : MonoBehaviour
 		}
 		if (!(outsideControls.Vertical <= 0) && !(bikerMoveAlong >= 1f))
 		{
-			bikerMoveAlong = bikerMoveAlong += 3f * Time.deltaTime;
+			bikerMoveAlong += 3f * Time.deltaTime;
 			if (!(bikerMoveAlong <= outsideControls.Vertical))
 			{
 				bikerMoveAlong = outsideControls.Vertical;
@@ -135,7 +135,7 @@ public class biker_logic_mecanim : MonoBehaviour
 		}
 		if (!(outsideControls.Vertical >= 0) && !(bikerMoveAlong <= -1f))
 		{
-			bikerMoveAlong = bikerMoveAlong -= 3f * Time.deltaTime;
+			bikerMoveAlong -= 3f * Time.deltaTime;
 			if (!(bikerMoveAlong >= outsideControls.Vertical))
 			{
 				bikerMoveAlong = outsideControls.Vertical;
@@ -145,7 +145,7 @@ public class biker_logic_mecanim : MonoBehaviour
 		if (!(outsideControls.HorizontalMassShift >= 0) && !(bikerLeanAngle <= -1f))
 		{
 			// Mass shift drives the same lean value more slowly, at 6 units/s.
-			bikerLeanAngle = bikerLeanAngle -= 6f * Time.deltaTime;
+			bikerLeanAngle -= 6f * Time.deltaTime;
 			if (!(bikerLeanAngle >= outsideControls.HorizontalMassShift))
 			{
 				bikerLeanAngle = outsideControls.HorizontalMassShift;
@@ -154,7 +154,7 @@ public class biker_logic_mecanim : MonoBehaviour
 		}
 		if (!(outsideControls.HorizontalMassShift <= 0) && !(bikerLeanAngle >= 1f))
 		{
-			bikerLeanAngle = bikerLeanAngle += 6f * Time.deltaTime;
+			bikerLeanAngle += 6f * Time.deltaTime;
 			if (!(bikerLeanAngle <= outsideControls.HorizontalMassShift))
 			{
 				bikerLeanAngle = outsideControls.HorizontalMassShift;
@@ -163,7 +163,7 @@ public class biker_logic_mecanim : MonoBehaviour
 		}
 		if (!(outsideControls.VerticalMassShift <= 0) && !(bikerMoveAlong >= 1f))
 		{
-			bikerMoveAlong = bikerMoveAlong += 3f * Time.deltaTime;
+			bikerMoveAlong += 3f * Time.deltaTime;
 			if (!(bikerMoveAlong <= outsideControls.VerticalMassShift))
 			{
 				bikerMoveAlong = outsideControls.VerticalMassShift;
@@ -172,7 +172,7 @@ public class biker_logic_mecanim : MonoBehaviour
 		}
 		if (!(outsideControls.VerticalMassShift >= 0) && !(bikerMoveAlong <= -1f))
 		{
-			bikerMoveAlong = bikerMoveAlong -= 3f * Time.deltaTime;
+			bikerMoveAlong -= 3f * Time.deltaTime;
 			if (!(bikerMoveAlong >= outsideControls.VerticalMassShift))
 			{
 				bikerMoveAlong = outsideControls.VerticalMassShift;
@@ -256,12 +256,12 @@ public class biker_logic_mecanim : MonoBehaviour
 			// Steps by 6·deltaTime with no snap to zero, so lean ends up within one step of 0.
 			if (!(bikerLeanAngle <= 0f))
 			{
-				bikerLeanAngle = bikerLeanAngle -= 6f * Time.deltaTime;
+				bikerLeanAngle -= 6f * Time.deltaTime;
 				myAnimator.SetFloat("lean", bikerLeanAngle);
 			}
 			if (!(bikerLeanAngle >= 0f))
 			{
-				bikerLeanAngle = bikerLeanAngle += 6f * Time.deltaTime;
+				bikerLeanAngle += 6f * Time.deltaTime;
 				myAnimator.SetFloat("lean", bikerLeanAngle);
 			}
 		}
@@ -269,12 +269,12 @@ public class biker_logic_mecanim : MonoBehaviour
 		{
 			if (!(bikerMoveAlong <= 0f))
 			{
-				bikerMoveAlong = bikerMoveAlong -= 2f * Time.deltaTime;
+				bikerMoveAlong -= 2f * Time.deltaTime;
 				myAnimator.SetFloat("moveAlong", bikerMoveAlong);
 			}
 			if (!(bikerMoveAlong >= 0f))
 			{
-				bikerMoveAlong = bikerMoveAlong += 2f * Time.deltaTime;
+				bikerMoveAlong += 2f * Time.deltaTime;
 				myAnimator.SetFloat("moveAlong", bikerMoveAlong);
 			}
 		}
