@@ -23,12 +23,12 @@ public class Crashscript : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (((controlHub)ctrlHub.GetComponent(typeof(controlHub))).restartBike)
+		if (ctrlHub.GetComponent<controlHub>().restartBike)
 		{
 			isdead = false;
 			GetComponentInParent<bicycle_code>().crashed = false;
-			((controlHub)ctrlHub.GetComponent(typeof(controlHub))).crashed = false;
-			((controlHub)ctrlHub.GetComponent(typeof(controlHub))).restartBike = false;
+			ctrlHub.GetComponent<controlHub>().crashed = false;
+			ctrlHub.GetComponent<controlHub>().restartBike = false;
 			// This component keeps its own guard, so it is cleared here too, or obstacle hits
 			// after a restart would go unreported.
 			OCC.isdead = false;
@@ -72,7 +72,7 @@ public class Crashscript : MonoBehaviour
 			isdead = true;
 			GetComponentInParent<bicycle_code>().crashed = true;
 			GameObject gameObject = GameObject.Find("gameScenario");
-			((controlHub)gameObject.GetComponent(typeof(controlHub))).crashed = true;
+			gameObject.GetComponent<controlHub>().crashed = true;
 		}
 	}
 

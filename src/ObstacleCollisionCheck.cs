@@ -23,7 +23,7 @@ public class ObstacleCollisionCheck : MonoBehaviour
 			isdead = true;
 			GetComponentInParent<bicycle_code>().crashed = true;
 			GameObject gameObject = GameObject.Find("gameScenario");
-			((controlHub)gameObject.GetComponent(typeof(controlHub))).crashed = true;
+			gameObject.GetComponent<controlHub>().crashed = true;
 		}
 	}
 

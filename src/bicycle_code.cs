@@ -20,7 +20,7 @@ public class bicycle_code : MonoBehaviour
 
 	public virtual void Start()
 	{
-		outsideControls = (controlHub)GameObject.Find("gameScenario").GetComponent(typeof(controlHub));
+		outsideControls = GameObject.Find("gameScenario").GetComponent<controlHub>();
 		startPosition = transform.position;
 		startHeading = transform.rotation.eulerAngles.y;
 	}

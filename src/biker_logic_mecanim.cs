@@ -53,9 +53,9 @@ public class biker_logic_mecanim : MonoBehaviour
 	{
 		// A "gameScenario" object with a controlHub must exist, or the next line throws.
 		ctrlHub = GameObject.Find("gameScenario");
-		outsideControls = (controlHub)ctrlHub.GetComponent(typeof(controlHub));
+		outsideControls = ctrlHub.GetComponent<controlHub>();
 		lookPoint = camPoint;
-		bikeStatusCrashed = (bicycle_code)bikeRideOn.GetComponent(typeof(bicycle_code));
+		bikeStatusCrashed = bikeRideOn.GetComponent<bicycle_code>();
 		// Layer 2 is weighted 1 only while reversing at 5 km/h or less.
 		myAnimator.SetLayerWeight(2, 0f);
 	}

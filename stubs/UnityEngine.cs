@@ -70,11 +70,6 @@ namespace UnityEngine
 		{
 			return components.OfType<T>().FirstOrDefault();
 		}
-
-		public Component GetComponent(Type type)
-		{
-			return components.FirstOrDefault(type.IsInstanceOfType);
-		}
 	}
 
 	public class Component : Object
