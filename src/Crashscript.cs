@@ -71,8 +71,7 @@ public class Crashscript : MonoBehaviour
 		{
 			isdead = true;
 			GetComponentInParent<bicycle_code>().crashed = true;
-			GameObject gameObject = GameObject.Find("gameScenario");
-			gameObject.GetComponent<controlHub>().crashed = true;
+			GameObject.Find("gameScenario").GetComponent<controlHub>().crashed = true;
 		}
 	}
 

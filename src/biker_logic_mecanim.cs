@@ -292,10 +292,9 @@ public class biker_logic_mecanim : MonoBehaviour
 			Quaternion localRotation = hips.transform.localRotation;
 			Quaternion localRotation2 = spine.transform.localRotation;
 			Quaternion localRotation3 = head.transform.localRotation;
-			Transform hipsToHide = transform.Find("ROOT/Hips");
 			Vector3 position = transform.position;
 			Quaternion rotation = transform.rotation;
-			hipsToHide.gameObject.SetActive(value: false);
+			hips.gameObject.SetActive(value: false);
 			ragDoll.SetActive(value: true);
 			ragDoll.transform.position = position;
 			ragDoll.transform.rotation = rotation;
