@@ -96,7 +96,7 @@ public class biker_logic_mecanim : MonoBehaviour
 
 	public virtual void Update()
 	{
-		float value = 0f;
+		float footDownWeight = 0f;
 		if (fakeCharPhysJoint)
 		{
 			// Two separate assignments: the first takes x from the joint, the second takes y. Each
@@ -205,8 +205,8 @@ public class biker_logic_mecanim : MonoBehaviour
 			{
 				// Foot-down layer weight falls linearly with speed: 0 km/h gives 1, 2.5 km/h gives
 				// 0.5, and 5 km/h gives 0.
-				value = (5f - Mathf.Round(bikeRideOn.GetComponent<Rigidbody>().velocity.magnitude * 3.6f * 10f) * 0.1f) / 5f;
-				myAnimator.SetLayerWeight(3, value);
+				footDownWeight = (5f - Mathf.Round(bikeRideOn.GetComponent<Rigidbody>().velocity.magnitude * 3.6f * 10f) * 0.1f) / 5f;
+				myAnimator.SetLayerWeight(3, footDownWeight);
 				// Right-foot IK is released while the foot-down layer positions the leg.
 				IK_rightLegWeight = 0f;
 			}
@@ -218,9 +218,9 @@ public class biker_logic_mecanim : MonoBehaviour
 		}
 		if (!(Mathf.Round(bikeRideOn.GetComponent<Rigidbody>().velocity.magnitude * 3.6f * 10f) * 0.1f > 5f) && bicycle_code.isReverseOn)
 		{
-			// value is always 0 here, because the foot-down branch requires reverse to be off, so
-			// layer 3 is cleared while reversing.
-			myAnimator.SetLayerWeight(3, value);
+			// footDownWeight is always 0 here, because the foot-down branch requires reverse to be
+			// off, so layer 3 is cleared while reversing.
+			myAnimator.SetLayerWeight(3, footDownWeight);
 			myAnimator.SetLayerWeight(2, 1f);
 			IK_rightLegWeight = 0f;
 			IK_leftLegWeight = 0;
@@ -240,8 +240,8 @@ public class biker_logic_mecanim : MonoBehaviour
 		{
 			reverseSpeed = 0f;
 			myAnimator.SetFloat("reverseSpeed", reverseSpeed);
-			// value is always 0 here, because the foot-down branch needs 5 km/h or less.
-			myAnimator.SetLayerWeight(3, value);
+			// footDownWeight is always 0 here, because the foot-down branch needs 5 km/h or less.
+			myAnimator.SetLayerWeight(3, footDownWeight);
 			myAnimator.SetLayerWeight(2, 0f);
 			myAnimator.speed = 1f;
 			IK_rightLegWeight = 1f;
@@ -289,9 +289,9 @@ public class biker_logic_mecanim : MonoBehaviour
 			Transform head = transform.Find("ROOT/Hips/Spine/Spine1/Neck/Head");
 			// Rotations are read before anything is deactivated, so the ragdoll starts in the
 			// rider's current pose.
-			Quaternion localRotation = hips.transform.localRotation;
-			Quaternion localRotation2 = spine.transform.localRotation;
-			Quaternion localRotation3 = head.transform.localRotation;
+			Quaternion hipsRotation = hips.localRotation;
+			Quaternion spineRotation = spine.localRotation;
+			Quaternion headRotation = head.localRotation;
 			Vector3 position = transform.position;
 			Quaternion rotation = transform.rotation;
 			hips.gameObject.SetActive(value: false);
@@ -304,9 +304,9 @@ public class biker_logic_mecanim : MonoBehaviour
 			Transform ragDollHips = ragDoll.transform.Find("ROOT/Hips");
 			Transform ragDollSpine = ragDoll.transform.Find("ROOT/Hips/Spine/Spine1");
 			Transform ragDollHead = ragDoll.transform.Find("ROOT/Hips/Spine/Spine1/Neck/Head");
-			ragDollHips.localRotation = localRotation;
-			ragDollSpine.localRotation = localRotation2;
-			ragDollHead.localRotation = localRotation3;
+			ragDollHips.localRotation = hipsRotation;
+			ragDollSpine.localRotation = spineRotation;
+			ragDollHead.localRotation = headRotation;
 			// Only a bike named "rigid_bike" is marked crashed here. Its centre of mass is lowered
 			// to (0, -0.2, 0).
 			if (bikeRideOn.transform.name == "rigid_bike" && !bikeStatusCrashed.crashed)
